@@ -220,6 +220,8 @@ public class LevelSelection : MonoBehaviour
 
     public void unlockAllLevel()
     {
+        // Level9 == 9 clears lock2 to lock10 on the next Update.
+        PlayerPrefs.SetInt("Level9", 9);
     }
 
     public void checklevel(string levelno)
