@@ -78,6 +78,7 @@ public class Host
     {
         Screen.width = 1080;
         Screen.height = 1920;
+        Application.identifier = "com.example.truckparking";
         if (args.Length == 0)
         {
             args = ("levels vehicle 1 play Level2 drive 1.5 camera camera camera camera forward reverse share crash crash finish marker finish drive 6 "

@@ -11,7 +11,10 @@ namespace UnityEngine
         protected readonly string name;
         public readonly List<string> calls = new List<string>();
 
-        public AndroidJavaObject(string className, params object[] args) { name = className; }
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            name = args.Length == 0 ? className : className + "(" + string.Join(", ", args) + ")";
+        }
 
         // As the intent's builder calls do in Java, a call returns the object it was made on.
         public T Call<T>(string methodName, params object[] args)

@@ -58,7 +58,14 @@ namespace UnityEngine
         }
     }
 
-    public class Component
+    // The base of Unity's objects; a destroyed one may no longer be used.
+    public class Object
+    {
+        internal bool destroyed;
+        public static void Destroy(Object obj) { if (obj != null) obj.destroyed = true; }
+    }
+
+    public class Component : Object
     {
         public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
@@ -150,6 +157,7 @@ namespace UnityEngine
     {
         public static string loadedLevelName;
         public static bool isEditor;
+        public static string identifier;
         public static string persistentDataPath
         {
             get { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "persistentDataPath")).FullName; }
@@ -176,7 +184,7 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 
-    public class Texture2D
+    public class Texture2D : Object
     {
         public int width, height;
         readonly byte[] pixels;
@@ -195,6 +203,7 @@ namespace UnityEngine
 
         public byte[] EncodeToPNG()
         {
+            if (destroyed) throw new NullReferenceException("The texture has been destroyed");
             MemoryStream png = new MemoryStream();
             new ImageWriter().WritePng(pixels, width, height, ColorComponents.RedGreenBlue, png);
             return png.ToArray();

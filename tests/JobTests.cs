@@ -22,6 +22,7 @@ public class JobTests
         Application.isEditor = false;
         Screen.width = 1080;
         Screen.height = 1920;
+        Application.identifier = "com.example.truckparking";
         foreach (string file in Directory.GetFiles(Application.persistentDataPath)) File.Delete(file);
         Console.SetOut(output);
     }
@@ -258,7 +259,9 @@ public class JobTests
         byte[] png = File.ReadAllBytes(Assert.Single(Directory.GetFiles(Application.persistentDataPath, "*.png")));
         Assert.Equal(new byte[] { 0, 0, 2, 28, 0, 0, 3, 192 }, png.Skip(16).Take(8));
         Assert.Equal(1, Shown("startActivity(android.content.Intent { setAction(android.content.Intent.ACTION_SEND)"));
-        Assert.Equal(1, Shown("EXTRA_STREAM, android.net.Uri.parse(file://" + Application.persistentDataPath));
+        // A content URI that the receiving app is let read, of a PNG.
+        Assert.Equal(1, Shown("EXTRA_STREAM, androidx.core.content.FileProvider.getUriForFile(com.unity3d.player.UnityPlayer.currentActivity, com.example.truckparking.fileprovider, java.io.File(" + Application.persistentDataPath + "/"));
+        Assert.Equal(1, Shown("setType(image/png); addFlags(1) })"));
     }
 
     [Fact]
