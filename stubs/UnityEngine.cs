@@ -10,12 +10,11 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-    public class GameObject
+    public class GameObject : Object
     {
         public string name, tag = "Untagged";
         public bool activeSelf { get; private set; }
         public Transform transform;
-        internal bool destroyed;
         internal readonly List<Component> components = new List<Component>();
 
         public GameObject(string name)
