@@ -42,9 +42,9 @@ public class Complete : MonoBehaviour {
 
 		// Every car starts hidden, and only the saved "Vehicle" index is shown and followed by the
 		// camera. cars needs one entry per vehicle index.
-		foreach (GameObject GameObject in cars) {
+		foreach (GameObject car in cars) {
 
-			GameObject.SetActive (false);
+			car.SetActive (false);
 		}
 
 		cars [vehicleIndex].SetActive (true);
